@@ -15,7 +15,10 @@ public class Object
     {
         Engine.objects.Remove(obj);
         Engine.routines.RemoveAll(r => r.owner.gameObject == obj);
-        obj.transform.children.ForEach(child => Destroy(child.gameObject));
+        foreach (GameObject child in Engine.objects.Where(o => o.transform.parent == obj.transform).ToArray())
+        {
+            Destroy(child);
+        }
     }
 
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
@@ -105,33 +108,22 @@ public class MonoBehaviour : Behaviour
 public class Transform : Component
 {
     public Quaternion localRotation = Quaternion.identity;
-    internal List<Transform> children = new List<Transform>();
+    public Transform parent;
     Vector3 localPosition;
-    Transform p;
-
-    public Transform parent
-    {
-        get => p;
-        set
-        {
-            p = value;
-            value.children.Add(this);
-        }
-    }
 
     public Vector3 position
     {
-        get => p == null ? localPosition : p.position + p.rotation * localPosition;
-        set => localPosition = p == null ? value : Quaternion.Inverse(p.rotation) * (value - p.position);
+        get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
+        set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
     }
 
     public Quaternion rotation
     {
-        get => p == null ? localRotation : p.rotation * localRotation;
-        set => localRotation = p == null ? value : Quaternion.Inverse(p.rotation) * value;
+        get => parent == null ? localRotation : parent.rotation * localRotation;
+        set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
     }
 
-    public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
+    public Transform Find(string n) => Engine.objects.Select(o => o.transform).FirstOrDefault(t => t.parent == this && t.gameObject.name == n);
 
     public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
@@ -168,8 +160,7 @@ public static class Engine
         routines.Clear();
         started.Clear();
         Time.time = 0;
-        Input.keys.Clear();
-        Input.SetMouse(0, 0);
+        Input.Clear();
         SceneManagement.SceneManager.LoadScene(0);
     }
 
@@ -178,9 +169,12 @@ public static class Engine
         Time.deltaTime = deltaTime;
         Time.time += deltaTime;
         MonoBehaviour[] live = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
-        foreach (MonoBehaviour behaviour in live.Where(b => InPlay(b) && started.Add(b)))
+        foreach (MonoBehaviour behaviour in live)
         {
-            Call(behaviour, "Start");
+            if (InPlay(behaviour) && started.Add(behaviour))
+            {
+                Call(behaviour, "Start");
+            }
         }
         foreach (MonoBehaviour behaviour in live.Where(b => started.Contains(b) && InPlay(b)))
         {

@@ -8,12 +8,28 @@ public enum KeyCode { A, D, S, W, Space, LeftShift }
 
 public static class Input
 {
-    internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+    static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
     static float mouseX, mouseY;
 
-    public static void SetKey(KeyCode key, bool down) => _ = down ? keys.Add(key) : keys.Remove(key);
+    public static void SetKey(KeyCode key, bool down)
+    {
+        if (down)
+        {
+            keys.Add(key);
+        }
+        else
+        {
+            keys.Remove(key);
+        }
+    }
 
     public static void SetMouse(float x, float y) => (mouseX, mouseY) = (x, y);
+
+    internal static void Clear()
+    {
+        keys.Clear();
+        SetMouse(0, 0);
+    }
 
     public static bool GetKey(KeyCode key) => keys.Contains(key);
 
