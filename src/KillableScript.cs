@@ -33,7 +33,7 @@ public class KillableScript : MonoBehaviour
        // Explodes and removes itself once the player is within 3.89 units after becoming killable.
        if (isKillable == true && Vector3.Distance(transform.position, GameObject.FindGameObjectWithTag("Player").transform.position) < 3.89f)
         {
-            GameObject clone = Instantiate(explosion, transform.position, Quaternion.identity);
+            Instantiate(explosion, transform.position, Quaternion.identity);
             
             Destroy(gameObject);
         }

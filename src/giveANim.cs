@@ -32,7 +32,7 @@ public class giveANim : MonoBehaviour
         // Person (1)" child, and this also raises the alarm.
         if (attakable == true && Vector3.Distance(gameObject.transform.Find("Unknown Person (1)").transform.position, GameObject.FindGameObjectWithTag("Player").transform.position) < 3.89f)
         {
-            GameObject clone = Instantiate(explosion, gameObject.transform.Find("Unknown Person (1)").transform.position, Quaternion.identity);
+            Instantiate(explosion, gameObject.transform.Find("Unknown Person (1)").transform.position, Quaternion.identity);
             GameObject.FindGameObjectWithTag("Alarm").GetComponent<isalarm>().isAlarm = true;
 
             Destroy(gameObject);
