@@ -14,7 +14,7 @@ public class giveANim : MonoBehaviour
     void Start()
     {
         ars = GetComponent<AudioSource>();
-        StartCoroutine(ChangeLight());
+        StartCoroutine(Timeline());
     }
 
     // Update is called once per frame
@@ -43,7 +43,7 @@ public class giveANim : MonoBehaviour
     /// Timeline: animation starts after 0.1 to 2 seconds, stops 24 seconds later, and the object
     /// becomes attackable 27 seconds after that.
     /// </summary>
-    IEnumerator ChangeLight()
+    IEnumerator Timeline()
     {
         yield return new WaitForSeconds(Random.Range(0.1f, 2));
         GetComponent<Animator>().runtimeAnimatorController = anims;

@@ -14,14 +14,14 @@ public class isalarm : MonoBehaviour
         // starting every frame.
         if (isAlarm && ala == true)
         {
-            StartCoroutine(ChangeLight());
+            StartCoroutine(QuitAfterDelay());
 
             ala = false;
 
         }
     }
 
-    IEnumerator ChangeLight()
+    IEnumerator QuitAfterDelay()
     {
         // Gives 22 seconds after the alarm before the application closes.
         yield return new WaitForSeconds(22);

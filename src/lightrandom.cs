@@ -8,7 +8,7 @@ public class lightrandom : MonoBehaviour
     void Start()
     {
         StartCoroutine(ChangeLight());
-        StartCoroutine(ChangeLight2());
+        StartCoroutine(StopFlicker());
     }
 
     // Update is called once per frame
@@ -28,7 +28,7 @@ public class lightrandom : MonoBehaviour
         StartCoroutine(ChangeLight());
     }
 
-    IEnumerator ChangeLight2()
+    IEnumerator StopFlicker()
     {
         // After 24 seconds this stops the flicker loop, leaving the last random color and
         // rotation.

@@ -8,7 +8,7 @@ public class scripty : MonoBehaviour
     // Start is called before the first execution of Update after the MonoBehaviour is created
     void Start()
     {
-        StartCoroutine(ChangeLight());
+        StartCoroutine(DestroyAfterDelay());
     }
 
     // Update is called once per frame
@@ -17,7 +17,7 @@ public class scripty : MonoBehaviour
         
     }
     
-    IEnumerator ChangeLight()
+    IEnumerator DestroyAfterDelay()
     {
         // Removes its object five seconds after start, such as a short-lived explosion effect.
         yield return new WaitForSeconds(5);

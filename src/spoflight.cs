@@ -17,7 +17,7 @@ public class spoflight : MonoBehaviour
     // Start is called before the first execution of Update after the MonoBehaviour is created
     void Start()
     {
-        StartCoroutine(ChangeLight());
+        StartCoroutine(Sequence());
     }
 
     // Update is called once per frame
@@ -38,7 +38,7 @@ public class spoflight : MonoBehaviour
     /// Scripted sequence: reveal so at 24 seconds, play a sound 28 seconds later, then show the
     /// knife half a second after that.
     /// </summary>
-    IEnumerator ChangeLight()
+    IEnumerator Sequence()
     {
         yield return new WaitForSeconds(24);
         so.SetActive(true);
